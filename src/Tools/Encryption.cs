@@ -87,7 +87,7 @@ namespace Evraro.Tools
                     using (SHA1Managed sha = new SHA1Managed())
                     {
                         //取得原文的HASH
-                        byte[] hash = sha.ComputeHash(Encoding.ASCII.GetBytes(sourceText));
+                        byte[] hash = sha.ComputeHash(Encoding.Default.GetBytes(sourceText));
                         //认证签名
                         success = RSADeformatter.VerifySignature(hash, deformatterData);
                         sha.Clear();
@@ -321,6 +321,7 @@ namespace Evraro.Tools
             byte[] deBuffer = new byte[Leng];
             int dLen = Zip.Read(deBuffer, 0, Leng);
             Zip.Close();
+            Array.Resize(ref deBuffer, dLen);
             return deBuffer;
         }
 

@@ -342,7 +342,7 @@ namespace Evraro.Tools
             {
                 returnStr = "W";
             }
-            else if ((iCnChar >= 52980) && (iCnChar <= 53640))
+            else if ((iCnChar >= 52980) && (iCnChar <= 53688))
             {
                 returnStr = "X";
             }
