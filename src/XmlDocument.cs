@@ -188,7 +188,7 @@ namespace Evraro
                     else
                     {
                         byte[] keyBytes = Tools.Encryption.DESDecrypt(System.IO.File.ReadAllBytes(XmlPath), desKey);
-                        stream = new System.IO.MemoryStream(keyBytes);
+                        stream = new System.IO.MemoryStream(keyBytes ?? new byte[0]);
                     }
 
                     xmlDoc = new System.Xml.XmlDocument();
@@ -222,6 +222,7 @@ namespace Evraro
                         }
                         catch
                         {
+                            return false;
                         }
                         ms.Dispose();
                     }

@@ -59,9 +59,9 @@ int SendMessage(int hWnd, int Msg, int wParam, COPYDATASTRUCT *lParam)
     return 0;
 }
 
-char *GetWindowText(void *hWnd, void *lpString, int nMaxCount)
+int GetWindowText(void *hWnd, void *lpString, int nMaxCount)
 {
-    return NULL;
+    return 0;
 }
 
 int PaintDesktop(int hdc)

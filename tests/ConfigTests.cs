@@ -59,10 +59,15 @@ namespace Evraro.Tests
             writer.GetAttributeValue(writer.GetNode("/Evraro/Declare"), "Mail", "me");
             Assert.True(writer.Save());
             Assert.DoesNotContain("Evraro", File.ReadAllText(file));
+            writer.XmlPath = Path.Combine(file, "missing", "secret.dll");
+            writer.LoadXml(null);
+            Assert.False(writer.Save());
 
             var reader = new XmlDocument { XmlPath = file };
             Assert.Null(reader.GetNode("/Evraro"));
-            reader.SetEncrypt(null, "k3y");
+            reader.SetEncrypt(null, "wrong");
+            Assert.Null(reader.GetNode("/Evraro"));
+            reader.SetEncrypt("wrong", "k3y");
             reader.ReLoad();
             Assert.Equal("me", reader.GetNode("/Evraro/Declare").Attributes["Mail"].Value);
 

@@ -21,11 +21,11 @@ namespace Evraro.Tests
         }
 
         [Fact]
-        public void Rsa_BadInputGivesItBack()
+        public void Rsa_FailedSignOrEncryptGivesNullAndBadCipherGivesItBack()
         {
             string key = Encryption.GetRSAKey(true);
-            Assert.Equal("text", Encryption.Signature("text", "<bad/>"));
-            Assert.Equal("text", Encryption.RSAEncrypt("text", "<bad/>"));
+            Assert.Null(Encryption.Signature("text", "<bad/>"));
+            Assert.Null(Encryption.RSAEncrypt("text", "<bad/>"));
             Assert.Equal("not base64!", Encryption.RSADecrypt("not base64!", key));
             Assert.False(Encryption.Authentication("text", "not base64!", key));
         }
@@ -52,7 +52,7 @@ namespace Evraro.Tests
         [Fact]
         public void Compression_RoundTripsAndBadGZipGivesNull()
         {
-            byte[] data = Enumerable.Range(0, 3000).Select(i => (byte)(i % 7)).ToArray();
+            byte[] data = Enumerable.Range(0, 40000).Select(i => (byte)(i % 7)).ToArray();
             Assert.Equal(data, Encryption.Decompress(Encryption.Compress(data)));
             Assert.Equal(data, Encryption.ZipDecompress(Encryption.ZipCompress(data)));
 

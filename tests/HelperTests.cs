@@ -20,6 +20,8 @@ namespace Evraro.Tests
             var time = new DateTime(2024, 5, 6, 7, 8, 9, DateTimeKind.Local);
             Assert.Equal(time, TimeHelper.GetNormalTime(TimeHelper.GetUTCTime(time).ToString()));
             Assert.Equal(time, Helper.TimestampToDateTime(Helper.GetTimestamp(time)));
+            Assert.Equal(time, TimeHelper.GetNormalTime(TimeHelper.GetUTCTime(time.AddMilliseconds(500)).ToString()));
+            Assert.Equal(time, Helper.TimestampToDateTime(Helper.GetTimestamp(time.AddMilliseconds(500))));
             Assert.Equal(0, TimeHelper.GetUTCTime(new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)));
         }
 
@@ -59,7 +61,7 @@ namespace Evraro.Tests
             Assert.Equal(0, API.FindWindow(null, "no such window"));
             Assert.Equal(IntPtr.Zero, API.FindWindowEx(IntPtr.Zero, IntPtr.Zero, null, "no such window"));
             Assert.NotEqual(IntPtr.Zero, API.GetDesktopWindow());
-            Assert.Null(API.GetWindowText(IntPtr.Zero, IntPtr.Zero, 0));
+            Assert.Equal(0, API.GetWindowText(IntPtr.Zero, IntPtr.Zero, 0));
             var data = new API.CopyDataStruct { lpData = "hi", cbData = 2 };
             Assert.Equal(0, API.SendMessage(0, 0x004A, 0, ref data));
         }

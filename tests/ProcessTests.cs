@@ -17,10 +17,10 @@ namespace Evraro.Tests
             File.Copy("/bin/sleep", file);
             Assert.NotEqual("", Process.GetProcessName());
 
-            Process.CallProcess(file, "60");
             Assert.False(Process.ProcessExists(name));
             Process.CallProcess(file, "60");
             Assert.True(Process.ProcessExists(name));
+            Process.CallProcess(file, "60");
 
             Process.KillProcess(name);
             foreach (var p in System.Diagnostics.Process.GetProcessesByName(name))

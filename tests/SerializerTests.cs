@@ -42,6 +42,8 @@ namespace Evraro.Tests
             object box = Serializer.GetObjectFromType(type, 21);
             Assert.Equal(42, type.GetField("Value").GetValue(box));
 
+            Assert.NotNull(Serializer.GetAssemblyFromCode("class Warn { void M() { int unused; } }", "CSharp", null, out errors));
+            Assert.NotEmpty(errors);
             Assert.Null(Serializer.GetAssemblyFromCode("class {", "CSharp", null, out errors));
             Assert.NotEmpty(errors);
         }

@@ -54,7 +54,7 @@ namespace Evraro.Tools
         /// 获取窗口句柄标题栏文本
         /// </summary>
         [DllImport("user32", EntryPoint = "GetWindowText")]
-        public static extern string GetWindowText(System.IntPtr hWnd, System.IntPtr lpString, int nMaxCount);
+        public static extern int GetWindowText(System.IntPtr hWnd, System.IntPtr lpString, int nMaxCount);
 
         /// <summary>
         /// 刷新桌面

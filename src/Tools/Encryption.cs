@@ -62,7 +62,7 @@ namespace Evraro.Tools
             }
             catch
             {
-                return sourceText;
+                return null;
             }
         }
 
@@ -130,7 +130,7 @@ namespace Evraro.Tools
             }
             catch
             {
-                return plaintext;
+                return null;
             }
         }
         #endregion
@@ -319,7 +319,12 @@ namespace Evraro.Tools
 
             int Leng = 16640;
             byte[] deBuffer = new byte[Leng];
-            int dLen = Zip.Read(deBuffer, 0, Leng);
+            int dLen = 0, count;
+            while ((count = Zip.Read(deBuffer, dLen, deBuffer.Length - dLen)) > 0)
+            {
+                dLen += count;
+                if (dLen == deBuffer.Length) Array.Resize(ref deBuffer, dLen + Leng);
+            }
             Zip.Close();
             Array.Resize(ref deBuffer, dLen);
             return deBuffer;

@@ -183,7 +183,7 @@ namespace Evraro.Tools
                     break;
             }
 
-            netDateTime = new DateTime(int.Parse(strTemp[2]), m, int.Parse(strTemp[0]));
+            netDateTime = new DateTime(int.Parse(strTemp[2]), m, int.Parse(strTemp[0]), 0, 0, 0, DateTimeKind.Utc).Add(TimeSpan.Parse(strTemp[3])).ToLocalTime();
             return true;
         }
         #endregion
@@ -200,7 +200,7 @@ namespace Evraro.Tools
         public static string GetTimestamp(DateTime time)
         {
             DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-            return (time - startTime).TotalSeconds.ToString();
+            return ((long)(time - startTime).TotalSeconds).ToString();
         }
 
         /// <summary>

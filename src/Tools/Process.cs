@@ -19,12 +19,12 @@ namespace Evraro.Tools
         /// </summary>
         public static bool ProcessExists()
         {
-            return ProcessExists(GetProcessName());
+            return System.Diagnostics.Process.GetProcessesByName(GetProcessName()).Length > 1;
         }
 
         public static bool ProcessExists(string processName)
         {
-            return System.Diagnostics.Process.GetProcessesByName(processName).Length > 1;
+            return System.Diagnostics.Process.GetProcessesByName(processName).Length > 0;
         }
 
         /// <summary>

@@ -157,7 +157,7 @@ namespace Evraro.Tools
 
             cResult = cDom.CompileAssemblyFromSource(com, new string[] { code });
             errors = cResult.Errors;
-            if (errors.Count > 0)
+            if (errors.HasErrors)
             {
                 return null;
             }
