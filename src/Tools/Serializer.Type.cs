@@ -199,6 +199,7 @@ namespace Evraro.Tools
             if (attributes != null)
             {
                 ToolboxBitmapAttribute tbatt = (ToolboxBitmapAttribute)attributes[typeof(ToolboxBitmapAttribute)];
+                image.Dispose();
                 image = tbatt.GetImage(t);
             }
 

@@ -28,7 +28,7 @@ namespace Evraro.Tools
             switch (align)
             {
                 case ContentAlignment.BottomCenter:
-                    point.X = (org.Width - imgSize.Width) / 2 + fixPoint.X;
+                    point.X = org.X + (org.Width - imgSize.Width) / 2 + fixPoint.X;
                     point.Y = org.Bottom - imgSize.Height;
                     break;
                 case ContentAlignment.BottomLeft:
@@ -41,20 +41,20 @@ namespace Evraro.Tools
                     break;
 
                 case ContentAlignment.MiddleCenter:
-                    point.X = (org.Width - imgSize.Width) / 2 + fixPoint.X;
-                    point.Y = (org.Height - imgSize.Height) / 2 + fixPoint.Y;
+                    point.X = org.X + (org.Width - imgSize.Width) / 2 + fixPoint.X;
+                    point.Y = org.Y + (org.Height - imgSize.Height) / 2 + fixPoint.Y;
                     break;
                 case ContentAlignment.MiddleLeft:
                     point.X = org.Left;
-                    point.Y = (org.Height - imgSize.Height) / 2 + fixPoint.Y;
+                    point.Y = org.Y + (org.Height - imgSize.Height) / 2 + fixPoint.Y;
                     break;
                 case ContentAlignment.MiddleRight:
                     point.X = org.Right - imgSize.Width;
-                    point.Y = (org.Height - imgSize.Height) / 2 + fixPoint.Y;
+                    point.Y = org.Y + (org.Height - imgSize.Height) / 2 + fixPoint.Y;
                     break;
 
                 case ContentAlignment.TopCenter:
-                    point.X = (org.Width - imgSize.Width) / 2 + fixPoint.X;
+                    point.X = org.X + (org.Width - imgSize.Width) / 2 + fixPoint.X;
                     point.Y = org.Top;
                     break;
                 case ContentAlignment.TopLeft:
@@ -244,6 +244,7 @@ namespace Evraro.Tools
                 graphics.DrawImage(bmp, new Rectangle(0, 0, bmp.Width, bmp.Height), 0, 0, bmp.Width, bmp.Height, GraphicsUnit.Pixel, attributes);
                 graphics.Dispose();
             }
+            attributes.Dispose();
             return image;
         }
 
@@ -288,6 +289,7 @@ namespace Evraro.Tools
             g.Clear(Color.White);
             g.DrawImage(img, rect3);
             g.ResetTransform();
+            g.Dispose();
             img.Dispose();
             return bitmap;
         }
