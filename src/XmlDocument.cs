@@ -187,8 +187,8 @@ namespace Evraro
                     }
                     else
                     {
-                        byte[] keyBytes = Tools.Encryption.DESDecrypt(System.IO.File.ReadAllBytes(XmlPath), desKey);
-                        stream = new System.IO.MemoryStream(keyBytes ?? new byte[0]);
+                        byte[] xmlBytes = Tools.Encryption.DESDecrypt(System.IO.File.ReadAllBytes(XmlPath), desKey);
+                        stream = new System.IO.MemoryStream(xmlBytes ?? new byte[0]);
                     }
 
                     xmlDoc = new System.Xml.XmlDocument();
@@ -214,11 +214,11 @@ namespace Evraro
                     {
                         System.IO.MemoryStream ms = new System.IO.MemoryStream();
                         xmlDoc.Save(ms);
-                        var keys = Tools.Encryption.DESEncrypt(ms.ToArray(), desKey);
-                        if (keys == null) return false;
+                        var cipherBytes = Tools.Encryption.DESEncrypt(ms.ToArray(), desKey);
+                        if (cipherBytes == null) return false;
                         try
                         {
-                            System.IO.File.WriteAllBytes(XmlPath, keys);
+                            System.IO.File.WriteAllBytes(XmlPath, cipherBytes);
                         }
                         catch
                         {

@@ -296,9 +296,9 @@ namespace Evraro.Tools
         #endregion
 
         #region Path
-        static public GraphicsPath GetRoundedRectanglePath(Rectangle rect, int angle)
+        static public GraphicsPath GetRoundedRectanglePath(Rectangle rect, int radius)
         {
-            int diameter = angle * 2;
+            int diameter = radius * 2;
             GraphicsPath path = new GraphicsPath();
             path.AddArc(new RectangleF(rect.Right - diameter - 1, rect.Y, diameter, diameter), 270, 90);
             path.AddArc(new RectangleF(rect.Right - diameter - 1, rect.Bottom - diameter - 1, diameter, diameter), 0, 90);
