@@ -8,7 +8,7 @@ namespace Evraro
         /// </summary> 
         public static double GetUTCTime(DateTime time)
         {
-            return (time.ToUniversalTime() - new DateTime(1970, 1, 1)).Ticks / 10000000;
+            return (time.ToUniversalTime() - new DateTime(1970, 1, 1)).Ticks / TimeSpan.TicksPerSecond;
         }
         /// <summary>
         ///     解析 UTC时间 

@@ -111,10 +111,8 @@ namespace Evraro
             {
                 parent = FixNode(xPath);
             }
-            {
-                if (parent == null) return null;
-                return AddNode(parent, name);
-            }
+            if (parent == null) return null;
+            return AddNode(parent, name);
         }
         /// <summary>
         ///     增加新节点

@@ -359,7 +359,7 @@ namespace Evraro.Tools
                     {
                         do
                         {
-                            count = gzipStream.Read(bytes, 0, 512);
+                            count = gzipStream.Read(bytes, 0, bytes.Length);
                             if (count > 0)
                             {
                                 memoryStream.Write(bytes, 0, count);

@@ -45,10 +45,9 @@ namespace Evraro.Tools
         public static string GetChineseSpell(string strText)
         {
             string myResult = "";
-            string strTemp = strText;
-            for (int i = 0; i < strTemp.Length; i++)
+            for (int i = 0; i < strText.Length; i++)
             {
-                char myChar = strTemp[i];
+                char myChar = strText[i];
                 myResult += getSpell(myChar.ToString());//逐字获取返回的字符串首字母，并拼接到一起
             }
             return myResult;
@@ -59,8 +58,8 @@ namespace Evraro.Tools
             byte[] arrCN = Encoding.Default.GetBytes(myChar);
             if (arrCN.Length > 1)
             {
-                int area = (short)arrCN[0];
-                int pos = (short)arrCN[1];
+                int area = arrCN[0];
+                int pos = arrCN[1];
                 int code = (area << 8) + pos;
                 int[] areacode = { 45217, 45253, 45761, 46318, 46826, 47010, 47297, 47614, 48119, 48119, 49062, 49324, 49896, 50371, 50614, 50622, 50906, 51387, 51446, 52218, 52698, 52698, 52698, 52980, 53689, 54481 };
                 for (int i = 0; i < 26; i++)
@@ -254,8 +253,8 @@ namespace Evraro.Tools
             else
             {
                 // get the array of byte from the single char
-                int i1 = (short)(ZW[0]);
-                int i2 = (short)(ZW[1]);
+                int i1 = ZW[0];
+                int i2 = ZW[1];
                 iCnChar = i1 * 256 + i2;
             }
 
